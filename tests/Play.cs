@@ -1,0 +1,75 @@
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game through example/'s scene, after clearing the scripts' and the stand-in's static
+/// state, and plays it through the player's click path.
+/// </summary>
+public static class Play
+{
+    public static StringWriter Sounds;
+    private static Transform root;
+
+    /// <summary>
+    /// A fresh start clears the saved prefs; a restart keeps them.
+    /// </summary>
+    public static void Start(bool restart = false)
+    {
+        foreach (System.Type type in typeof(UIManager).Assembly.GetTypes())
+        {
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                object value = field.GetValue(null);
+                if (value is IDictionary)
+                {
+                    ((IDictionary)value).Clear();
+                }
+                else if (!field.IsInitOnly && !field.IsLiteral && !(value is string))
+                {
+                    field.SetValue(null, null);
+                }
+            }
+        }
+        Player.Reset();
+        if (!restart)
+        {
+            PlayerPrefs.DeleteAll();
+        }
+        Sounds = new StringWriter();
+        System.Console.SetOut(Sounds);
+        root = Program.BuildScene().transform.Find("NormalRoot");
+        Player.Step(1);
+    }
+
+    public static GameObject Find(string path)
+    {
+        Transform found = root.Find(path);
+        return found == null ? null : found.gameObject;
+    }
+
+    public static void Click(string path)
+    {
+        Assert.True(Player.Click(Find(path)), path);
+    }
+
+    public static string Text(string path)
+    {
+        return Find(path).GetComponent<Text>().text;
+    }
+
+    /// <summary>
+    /// The clips played since the last call, one "♪ name" line each.
+    /// </summary>
+    public static string TakeSounds()
+    {
+        string played = Sounds.ToString();
+        Sounds.GetStringBuilder().Clear();
+        return played;
+    }
+}
