@@ -34,6 +34,7 @@ public class ChooseCell : MonoBehaviour {
     /// </summary>
     private void OnEnable()
     {
+        tgl_sec.isOn = false;
         ResetSetInfo();
     }
 

@@ -58,6 +58,7 @@ public class GetResultView : MonoBehaviour
             teachAction = null;
             changeAction = null;
             changeAction = value;
+            SetButtonState(false);
         }
     }
     #endregion

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -61,6 +62,62 @@ public static class Play
     public static string Text(string path)
     {
         return Find(path).GetComponent<Text>().text;
+    }
+
+    public static string Sprite(string path)
+    {
+        return Find(path).GetComponent<Image>().sprite.name;
+    }
+
+    /// <summary>
+    /// The texts of a row's visible cells, joined.
+    /// </summary>
+    public static string Row(string path)
+    {
+        string row = "";
+        foreach (Transform cell in Cells(path))
+        {
+            row += cell.Find("Text").GetComponent<Text>().text;
+        }
+        return row;
+    }
+
+    /// <summary>
+    /// Clicks the choice that shows the character and returns it.
+    /// </summary>
+    public static GameObject Choose(string view, char character)
+    {
+        foreach (Transform cell in Cells(view + "/Down/Words"))
+        {
+            if (cell.Find("Text").GetComponent<Text>().text == character.ToString())
+            {
+                Assert.True(Player.Click(cell.gameObject));
+                return cell.gameObject;
+            }
+        }
+        throw new System.ArgumentException("No choice " + character);
+    }
+
+    public static void ChooseAll(string view, string word)
+    {
+        foreach (char character in word)
+        {
+            Choose(view, character);
+        }
+    }
+
+    private static List<Transform> Cells(string path)
+    {
+        List<Transform> cells = new List<Transform>();
+        Transform row = Find(path).transform;
+        for (int i = 0; i < row.childCount; i++)
+        {
+            if (row.GetChild(i).gameObject.activeSelf)
+            {
+                cells.Add(row.GetChild(i));
+            }
+        }
+        return cells;
     }
 
     /// <summary>
