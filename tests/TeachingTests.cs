@@ -14,6 +14,13 @@ public class TeachingTests
         Player.Step(0.1f);
     }
 
+    private static void Answer(string word)
+    {
+        OpenLesson();
+        Play.ChooseAll(Round, word);
+        Play.Click(Round + "/btn_Next");
+    }
+
     [Fact]
     public void RoundFillsTakesBackClearsAndReturns()
     {
@@ -60,14 +67,10 @@ public class TeachingTests
     public void RightAnswerWinsSavesAndUnlocksEndless()
     {
         Play.Start();
-        OpenLesson();
-        Play.ChooseAll(Round, "白兔");
-        Play.TakeSounds();
-
-        Play.Click(Round + "/btn_Next");
+        Answer("白兔");
 
         Assert.Equal("Win", Play.Sprite(Result + "/CircleBlack/Word"));
-        Assert.Contains("♪ win", Play.TakeSounds());
+        Assert.Matches("♪ win[12]\n$", Play.TakeSounds());
         Assert.Equal("0|2|0", PlayerPrefs.GetString("MstSettings_0"));
         Play.Click(Round + "/btn_Return");
         Assert.False(Play.Find(Main + "/Endless/Lock").activeSelf);
@@ -94,9 +97,7 @@ public class TeachingTests
     public void BalancePageTypesTheWordThenOpensNextLesson()
     {
         Play.Start();
-        OpenLesson();
-        Play.ChooseAll(Round, "白兔");
-        Play.Click(Round + "/btn_Next");
+        Answer("白兔");
         Play.TakeSounds();
 
         Player.Step(3.2f);
@@ -117,9 +118,7 @@ public class TeachingTests
     public void WrongAnswerRepeatsTheLessonAndJumpGoesToMainPage()
     {
         Play.Start();
-        OpenLesson();
-        Play.ChooseAll(Round, "兔白");
-        Play.Click(Round + "/btn_Next");
+        Answer("兔白");
         Assert.Equal("Fail", Play.Sprite(Result + "/CircleBlack/Word"));
         Player.Step(3.2f);
 
@@ -139,10 +138,8 @@ public class TeachingTests
         Play.Start();
         Game.Util.GameLocalStorage.SetString("MstSettings_0", "0|3|0");
         Play.Start(restart: true);
-        OpenLesson();
+        Answer("苹果");
         Assert.Equal("第三课", Play.Text(Round + "/Up/Title"));
-        Play.ChooseAll(Round, "苹果");
-        Play.Click(Round + "/btn_Next");
         Player.Step(3.2f);
         Play.TakeSounds();
 
@@ -158,9 +155,7 @@ public class TeachingTests
     public void ProgressSurvivesARestart()
     {
         Play.Start();
-        OpenLesson();
-        Play.ChooseAll(Round, "白兔");
-        Play.Click(Round + "/btn_Next");
+        Answer("白兔");
 
         Play.Start(restart: true);
 

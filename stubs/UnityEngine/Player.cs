@@ -53,7 +53,7 @@ namespace UnityEngine
         /// <summary>
         /// Frame length of Step, in seconds.
         /// </summary>
-        public const float StepLength = 0.05f;
+        private const float StepLength = 0.05f;
 
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<GameObject> destroyed = new List<GameObject>();
