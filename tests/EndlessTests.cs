@@ -9,9 +9,7 @@ public class EndlessTests
 
     private static void StartUnlocked()
     {
-        Play.Start();
-        Game.Util.GameLocalStorage.SetString("MstSettings_0", "0|2|0");
-        Play.Start(restart: true);
+        Play.Start(saved: "0|2|0");
         Play.Click("ChooseMode(Clone)/Endless");
     }
 

@@ -14,13 +14,13 @@ using Xunit;
 /// </summary>
 public static class Play
 {
-    public static StringWriter Sounds;
+    private static StringWriter Sounds;
     private static Transform root;
 
     /// <summary>
-    /// A fresh start clears the saved prefs; a restart keeps them.
+    /// A fresh start clears the saved prefs, then saves the given record if any; a restart keeps them.
     /// </summary>
-    public static void Start(bool restart = false)
+    public static void Start(bool restart = false, string saved = null)
     {
         foreach (System.Type type in typeof(UIManager).Assembly.GetTypes())
         {
@@ -41,6 +41,10 @@ public static class Play
         if (!restart)
         {
             PlayerPrefs.DeleteAll();
+        }
+        if (saved != null)
+        {
+            PlayerPrefs.SetString("MstSettings_0", saved);
         }
         Sounds = new StringWriter();
         System.Console.SetOut(Sounds);

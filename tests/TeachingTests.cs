@@ -135,9 +135,7 @@ public class TeachingTests
     [Fact]
     public void PastTheLastLessonGoesBackToTheFirstAndTheMainPage()
     {
-        Play.Start();
-        Game.Util.GameLocalStorage.SetString("MstSettings_0", "0|3|0");
-        Play.Start(restart: true);
+        Play.Start(saved: "0|3|0");
         Answer("苹果");
         Assert.Equal("第三课", Play.Text(Round + "/Up/Title"));
         Player.Step(3.2f);
