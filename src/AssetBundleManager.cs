@@ -46,13 +46,13 @@ public class AssetBundleManager
 
     private static IEnumerator GetAsset(string assetPath)
     {
-        // GetPath's result is passed straight to LoadFromFileAsync, so the Android and iOS prefix
-        // is used here as well.
+        // GetPath's result is passed straight to LoadFromFileAsync, so the Android prefix is used
+        // here as well.
         AssetBundleCreateRequest abcr = AssetBundle.LoadFromFileAsync(GetPath(assetPath));
         yield return abcr;
-        // abcr is never null after the yield, so a failed load stores a null bundle under
-        // assetPath and later lookups get that null.
-        if(abcr != null)
+        // A failed load, such as one of a bundle an early lookup has loaded already, leaves the
+        // cache as it is.
+        if(abcr.assetBundle != null)
         {
             assetCache[assetPath] = abcr.assetBundle;
             Debug.Log(assetPath + "预加载完毕");
@@ -117,8 +117,8 @@ public class AssetBundleManager
 
 
     /// <summary>
-    /// Returns an empty string when the bundle or text asset is missing; unlike the audio path, a
-    /// bundle loaded synchronously here is not added to the cache.
+    /// Returns an empty string when the bundle or text asset is missing; as on the audio path, a
+    /// bundle loaded synchronously here is added to the cache.
     /// </summary>
     private static string GetTextFromAsset(string cnfgName, string path)
     {
@@ -131,6 +131,7 @@ public class AssetBundleManager
         }else
         {
             tmpBundle = AssetBundle.LoadFromFile(GetPath(path));
+            assetCache[path] = tmpBundle;
         }
 
         if(tmpBundle != null)
@@ -161,7 +162,7 @@ public class AssetBundleManager
             case RuntimePlatform.IPhonePlayer:
             case RuntimePlatform.Android:
                 pathName = Application.streamingAssetsPath + pathName;
-                if (!pathName.Contains(@"jar:file://"))
+                if (Application.platform == RuntimePlatform.Android && !pathName.Contains(@"jar:file://"))
                 {
                     pathName = @"jar:file://" + pathName;
                 }

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class ChallengeView : BaseChooseWord {
     #region ===变量===
-    private int curMusicIndex;                   //当前音乐的id
+    private int curMusicIndex = -1;              //当前音乐的id
     private Dictionary<int, string[]> clickMusic = new Dictionary<int, string[]>();
     private int curKey = 1;
 
@@ -36,9 +36,9 @@ public class ChallengeView : BaseChooseWord {
         }
 
         if (curKey == 0) {
-            // Random.Range with ints excludes the upper bound, so keys 1 to Count-2 can be picked;
+            // Random.Range with ints excludes the upper bound, so keys 1 to Count can be picked;
             // the cast has no effect.
-            curKey = (int)UnityEngine.Random.Range(1, clickMusic.Count - 1);
+            curKey = (int)UnityEngine.Random.Range(1, clickMusic.Count + 1);
         }
         return clickMusic[curKey][curMusicIndex];
     }

@@ -19,8 +19,9 @@ public static class Play
 
     /// <summary>
     /// A fresh start clears the saved prefs, then saves the given record if any; a restart keeps them.
+    /// Then it plays the given seconds.
     /// </summary>
-    public static void Start(bool restart = false, string saved = null)
+    public static void Start(bool restart = false, string saved = null, float seconds = 1)
     {
         foreach (System.Type type in typeof(UIManager).Assembly.GetTypes())
         {
@@ -49,7 +50,7 @@ public static class Play
         Sounds = new StringWriter();
         System.Console.SetOut(Sounds);
         root = Program.BuildScene().transform.Find("NormalRoot");
-        Player.Step(1);
+        Player.Step(seconds);
     }
 
     public static GameObject Find(string path)

@@ -18,6 +18,21 @@ public class StartTests
     }
 
     [Fact]
+    public void ClipsClickedDuringPreloadStillPlayAfterIt()
+    {
+        // Two frames in, the teach bundle is not preloaded yet: a choice click loads it first.
+        Play.Start(seconds: 0.1f);
+        Play.Click("ChooseMode(Clone)/Teaching");
+        Play.Choose("ChooseWordsView(Clone)", '白');
+        UnityEngine.Player.Step(1);
+        Play.TakeSounds();
+
+        Play.Choose("ChooseWordsView(Clone)", '兔');
+
+        Assert.Equal("♪ tu", Play.TakeSounds().Trim());
+    }
+
+    [Fact]
     public void ReturnOnMainPagePlaysButtonPromptAndQuits()
     {
         Play.Start();

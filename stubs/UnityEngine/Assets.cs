@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not Unity's code): Resources, asset bundles, audio and saved prefs.
-// A bundle is a folder of files; a prefab is the plain text layout that Prefab reads.
+// A bundle is a folder of files that, as in Unity, loads once until the player resets; a prefab
+// is the plain text layout that Prefab reads.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -56,11 +57,17 @@ namespace UnityEngine
 
     public class AssetBundle : Object
     {
+        internal static readonly HashSet<string> loaded = new HashSet<string>();
+
         private string folder;
 
+        /// <summary>
+        /// Null when there is no folder, or when it is loaded already, as Unity refuses a second
+        /// load of the same bundle.
+        /// </summary>
         public static AssetBundle LoadFromFile(string path)
         {
-            return Directory.Exists(path) ? new AssetBundle { folder = path } : null;
+            return Directory.Exists(path) && loaded.Add(path) ? new AssetBundle { folder = path } : null;
         }
 
         public static AssetBundleCreateRequest LoadFromFileAsync(string path)

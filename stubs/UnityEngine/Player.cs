@@ -67,7 +67,8 @@ namespace UnityEngine
         public static bool ended { get; private set; }
 
         /// <summary>
-        /// Clears the scene, the clock and the loaded prefs (the prefs file stays, as on a restart).
+        /// Clears the scene, the clock, the loaded bundles and prefs (the prefs file stays, as on a
+        /// restart).
         /// </summary>
         public static void Reset()
         {
@@ -79,6 +80,7 @@ namespace UnityEngine
             quitting = false;
             ended = false;
             PlayerPrefs.loaded = null;
+            AssetBundle.loaded.Clear();
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
