@@ -36,9 +36,8 @@ public class ChallengeView : BaseChooseWord {
         }
 
         if (curKey == 0) {
-            // Random.Range with ints excludes the upper bound, so keys 1 to Count can be picked;
-            // the cast has no effect.
-            curKey = (int)UnityEngine.Random.Range(1, clickMusic.Count + 1);
+            // Random.Range with ints excludes the upper bound, so keys 1 to Count can be picked.
+            curKey = UnityEngine.Random.Range(1, clickMusic.Count + 1);
         }
         return clickMusic[curKey][curMusicIndex];
     }
@@ -49,7 +48,6 @@ public class ChallengeView : BaseChooseWord {
 
         // Ignores repeat presses or a second timeout while the result page is open.
         if (!UIManager.IsOpenPage(PageActor.GetResult)) {
-            Transform parent = transform.parent;
             GetResultView getResultView = UIManager.Push<GetResultView>(PageActor.GetResult, false);
             // 1 starts another challenge round, 2 goes to the main page.
             getResultView.ChangeAction = (int id) => {

@@ -32,7 +32,6 @@ public class ChooseWordsView : BaseChooseWord {
         AudioManager.instance.PlayAudio(ConfigRead.Instance.GetSystemAudioName(AudioType.Cancel));
         if (!UIManager.IsOpenPage(PageActor.GetResult))
         {
-            Transform parent = transform.parent;
             GetResultView getResultView = UIManager.Push<GetResultView>(PageActor.GetResult, false);
              getResultView.TeachAction = (int s) => {
                 UIManager.Push<BalanceView>(PageActor.Balance, true).SetBalanceInfo(m_words);

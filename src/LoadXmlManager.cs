@@ -56,7 +56,6 @@ public class LoadXmlManager
     {
         if (xmlRoot != null)
         {
-            List<XElement> ReturnValue = new List<XElement>();
             IEnumerable<XElement> xmlNodes = null;
             if (string.IsNullOrEmpty(rootName))
             {
@@ -83,11 +82,8 @@ public class LoadXmlManager
     /// </summary>
     public static string GetValueFromXmlNode(XElement node, string root)
     {
-        XAttribute tmpStr = node.Attribute(root);
-        string content = string.Empty;
-
-        content = (string)tmpStr;
-        return content;
+        XAttribute attribute = node.Attribute(root);
+        return (string)attribute;
     }
 
     public static string GetString(XElement node, string root)

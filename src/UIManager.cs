@@ -201,7 +201,7 @@ public class UIManager : MonoBehaviour
     public static bool GetNoLessState()
     {
         // Returns true when locked, meaning the value is 1.
-        return SaveManager.Instance.global.LockNoLess == 1 ? true : false;
+        return SaveManager.Instance.global.LockNoLess == 1;
     }
 
 
