@@ -231,7 +231,7 @@ public class BaseChooseWord : MonoBehaviour
     }
 
 
-    public virtual void OnClickChooseWord(string word, SingleWord index)
+    public virtual void OnClickChooseWord(string word, SingleWord choice)
     {
 
     }

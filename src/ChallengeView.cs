@@ -87,10 +87,10 @@ public class ChallengeView : BaseChooseWord {
     /// Pressing a choice already placed takes it back out; otherwise it fills the first empty
     /// answer slot. A press with every slot full only plays the note.
     /// </summary>
-    public override void OnClickChooseWord(string word, SingleWord index) {
+    public override void OnClickChooseWord(string word, SingleWord choice) {
         SingleWord single = allAnwer.Find(
         (SingleWord q) => {
-            return q.index == index.index;
+            return q.index == choice.index;
         });
 
         if (single != null && single.SetWord != string.Empty) {
@@ -98,16 +98,16 @@ public class ChallengeView : BaseChooseWord {
             single.SetWord = string.Empty;
             single.SetRightWord = string.Empty;
             Sprite normal = Resources.Load("Sprites/Normal", typeof(Sprite)) as Sprite;
-            Image img = index.GetComponent<Image>();
+            Image img = choice.GetComponent<Image>();
             img.sprite = normal;
         }
         else {
             for (int i = 0; i < allAnwer.Count; i++) {
                 if (allAnwer[i].SetWord == null || allAnwer[i].SetWord == string.Empty) {
                     Sprite selected = Resources.Load("Sprites/Selected", typeof(Sprite)) as Sprite;
-                    Image img = index.GetComponent<Image>();
+                    Image img = choice.GetComponent<Image>();
                     allAnwer[i].SetWord = word;
-                    allAnwer[i].index = index.index;
+                    allAnwer[i].index = choice.index;
                     img.sprite = selected;
                     break;
                 }

@@ -85,13 +85,13 @@ public class ChooseWordsView : BaseChooseWord {
     }
 
     #region ===点击发声==
-    public override void OnClickChooseWord(string word, SingleWord index)
+    public override void OnClickChooseWord(string word, SingleWord choice)
     {
         string voiceName = string.Empty;
         SingleWord single = allAnwer.Find(
                 (SingleWord q) =>
                 {
-                    return q.index == index.index;
+                    return q.index == choice.index;
                 }
             );
         if (single != null && single.SetWord != string.Empty)
@@ -100,7 +100,7 @@ public class ChooseWordsView : BaseChooseWord {
             single.SetWord = string.Empty;
             single.SetRightWord = string.Empty;
             Sprite normal = Resources.Load("Sprites/Normal", typeof(Sprite)) as Sprite;
-            Image img = index.GetComponent<Image>();
+            Image img = choice.GetComponent<Image>();
             img.sprite = normal;
         }
         else
@@ -110,7 +110,7 @@ public class ChooseWordsView : BaseChooseWord {
                 if (allAnwer[i].SetWord == null || allAnwer[i].SetWord == string.Empty)
                 {
                     Sprite selected = Resources.Load("Sprites/Selected", typeof(Sprite)) as Sprite;
-                    Image img = index.GetComponent<Image>();
+                    Image img = choice.GetComponent<Image>();
 
                     // The chosen character's place in Chiose picks its sound, so ChioseSound must
                     // follow Chiose's order. A repeated character always finds its first place.
@@ -120,7 +120,7 @@ public class ChooseWordsView : BaseChooseWord {
                         voiceName = m_words.ChioseSound[wordIndex];
                     }
                     allAnwer[i].SetWord = word;
-                    allAnwer[i].index = index.index;
+                    allAnwer[i].index = choice.index;
                     img.sprite = selected;
                     break;
                 }

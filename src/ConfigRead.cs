@@ -13,7 +13,7 @@ public class SpeechNode
 }
 
 /// <summary>
-/// Lazy singleton, not thread-safe; systemAuto is filled only by ReadSpeech.
+/// Lazy singleton, not thread-safe; systemAudio is filled only by ReadSpeech.
 /// </summary>
 public class ConfigRead
 {
@@ -44,18 +44,18 @@ public class ConfigRead
         {
             XElement tmpNode = nodeList[i];
 
-            FillWords fullWorlds = new FillWords();
-            fullWorlds.ID = LoadXmlManager.GetInt(tmpNode, "ID");
-            fullWorlds.Title = LoadXmlManager.GetString(tmpNode, "Title");
-            fullWorlds.ProWord = LoadXmlManager.GetString(tmpNode, "ProWord");
-            fullWorlds.ProWordSound = LoadXmlManager.GetString(tmpNode, "ProWordSound");
-            fullWorlds.NextWord = LoadXmlManager.GetString(tmpNode, "NextWord");
-            fullWorlds.NextWordSound = LoadXmlManager.GetString(tmpNode, "NextWordSound");
-            fullWorlds.Chiose = LoadXmlManager.GetString(tmpNode, "Chiose");
+            FillWords fillWords = new FillWords();
+            fillWords.ID = LoadXmlManager.GetInt(tmpNode, "ID");
+            fillWords.Title = LoadXmlManager.GetString(tmpNode, "Title");
+            fillWords.ProWord = LoadXmlManager.GetString(tmpNode, "ProWord");
+            fillWords.ProWordSound = LoadXmlManager.GetString(tmpNode, "ProWordSound");
+            fillWords.NextWord = LoadXmlManager.GetString(tmpNode, "NextWord");
+            fillWords.NextWordSound = LoadXmlManager.GetString(tmpNode, "NextWordSound");
+            fillWords.Chiose = LoadXmlManager.GetString(tmpNode, "Chiose");
             // If the ChioseSound attribute is missing, GetArray throws.
-            fullWorlds.ChioseSound = LoadXmlManager.GetArray(tmpNode, "ChioseSound", ',');
-            fullWorlds.GameMode = LoadXmlManager.GetInt(tmpNode, "GameMode");
-            cells[fullWorlds.ID] = fullWorlds;
+            fillWords.ChioseSound = LoadXmlManager.GetArray(tmpNode, "ChioseSound", ',');
+            fillWords.GameMode = LoadXmlManager.GetInt(tmpNode, "GameMode");
+            cells[fillWords.ID] = fillWords;
         }
     }
 
@@ -72,14 +72,14 @@ public class ConfigRead
         {
             XElement tmpNode = nodeList[i];
 
-            FillWords fullWorlds = new FillWords();
-            fullWorlds.ID = LoadXmlManager.GetInt(tmpNode, "ID");
-            fullWorlds.Title = LoadXmlManager.GetString(tmpNode, "Title");
-            fullWorlds.ProWord = LoadXmlManager.GetString(tmpNode, "ProWord");
-            fullWorlds.NextWord = LoadXmlManager.GetString(tmpNode, "NextWord");
-            fullWorlds.Chiose = LoadXmlManager.GetString(tmpNode, "Chiose");
-            fullWorlds.GameMode = LoadXmlManager.GetInt(tmpNode, "GameMode");
-            cells[fullWorlds.ID] = fullWorlds;
+            FillWords fillWords = new FillWords();
+            fillWords.ID = LoadXmlManager.GetInt(tmpNode, "ID");
+            fillWords.Title = LoadXmlManager.GetString(tmpNode, "Title");
+            fillWords.ProWord = LoadXmlManager.GetString(tmpNode, "ProWord");
+            fillWords.NextWord = LoadXmlManager.GetString(tmpNode, "NextWord");
+            fillWords.Chiose = LoadXmlManager.GetString(tmpNode, "Chiose");
+            fillWords.GameMode = LoadXmlManager.GetInt(tmpNode, "GameMode");
+            cells[fillWords.ID] = fillWords;
         }
     }
 
@@ -98,7 +98,7 @@ public class ConfigRead
         
     }
 
-    private Dictionary<int, List<SpeechNode>> systemAuto = new Dictionary<int, List<SpeechNode>>();
+    private Dictionary<int, List<SpeechNode>> systemAudio = new Dictionary<int, List<SpeechNode>>();
 
     /// <summary>
     /// Yields once per entry, spreading parsing across frames, so GetSystemAudioName may only see
@@ -118,12 +118,12 @@ public class ConfigRead
             speechNode.PlayMusic = LoadXmlManager.GetString(tmpNode, "PlayMusic");
 
             // Entries are grouped by Type, giving one random pool per prompt category.
-            if (!systemAuto.ContainsKey(speechNode.Type))
+            if (!systemAudio.ContainsKey(speechNode.Type))
             {
-                systemAuto[speechNode.Type] = new List<SpeechNode>();
+                systemAudio[speechNode.Type] = new List<SpeechNode>();
             }
 
-            systemAuto[speechNode.Type].Add(speechNode);
+            systemAudio[speechNode.Type].Add(speechNode);
 
             yield return null;
         }
@@ -138,7 +138,7 @@ public class ConfigRead
         string name = string.Empty;
         List<SpeechNode> list = null;
 
-        if(systemAuto.TryGetValue((int)type, out list))
+        if(systemAudio.TryGetValue((int)type, out list))
         {
             // The int overload of Random.Range excludes its upper bound, so with 3 entries it
             // yields 0 to 2.

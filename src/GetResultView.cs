@@ -160,8 +160,8 @@ public class GetResultView : MonoBehaviour
         AudioManager.instance.PlayAudio(audioName);
 
         string spriteName = state ? "Sprites/Win" : "Sprites/Fail";
-        Sprite Sprite = Resources.Load(spriteName, typeof(Sprite)) as Sprite;
-        m_GameState.sprite = Sprite;
+        Sprite sprite = Resources.Load(spriteName, typeof(Sprite)) as Sprite;
+        m_GameState.sprite = sprite;
 
         m_CircleBlack.gameObject.SetActive(true);
         m_CircleBlack.Play("GameState");

@@ -80,23 +80,23 @@ public class LoadXmlManager
     /// Returns null when the attribute is absent; the explicit cast from XAttribute allows a null
     /// attribute.
     /// </summary>
-    public static string GetValueFromXmlNode(XElement node, string root)
+    public static string GetValueFromXmlNode(XElement node, string attributeName)
     {
-        XAttribute attribute = node.Attribute(root);
+        XAttribute attribute = node.Attribute(attributeName);
         return (string)attribute;
     }
 
-    public static string GetString(XElement node, string root)
+    public static string GetString(XElement node, string attributeName)
     {
-        return GetValueFromXmlNode(node, root);
+        return GetValueFromXmlNode(node, attributeName);
     }
 
     /// <summary>
     /// A missing or empty attribute gives -1; text that is not a number throws FormatException.
     /// </summary>
-    public static int GetInt(XElement node, string root)
+    public static int GetInt(XElement node, string attributeName)
     {
-        string tmpStr = GetValueFromXmlNode(node, root);
+        string tmpStr = GetValueFromXmlNode(node, attributeName);
         if(tmpStr == null || tmpStr == string.Empty)
         {
             return -1;
@@ -107,9 +107,9 @@ public class LoadXmlManager
     /// <summary>
     /// A missing attribute throws NullReferenceException on the Split call.
     /// </summary>
-    public static string[] GetArray(XElement node, string root, char splitWord = ',')
+    public static string[] GetArray(XElement node, string attributeName, char splitWord = ',')
     {
-        string tmpStr = GetValueFromXmlNode(node, root);
+        string tmpStr = GetValueFromXmlNode(node, attributeName);
         string[] stringArray = tmpStr.Split(splitWord);
         return stringArray;
     }
